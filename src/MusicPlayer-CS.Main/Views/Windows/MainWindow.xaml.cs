@@ -1,5 +1,4 @@
 using CommunityToolkit.Mvvm.ComponentModel;
-using MusicPlayer.Server.HttpApi.Auth;
 using MusicPlayer.Server.Music;
 using MusicPlayer.ViewModels.Windows;
 using System.Collections.ObjectModel;
@@ -82,6 +81,8 @@ namespace MusicPlayer.Views.Windows
         private async void OnListLoaded()
         {
             PlayerBorder.IsEnabled = true;
+            musicList = new ObservableCollection<MusicTrack>(MusicDataManager.Instance.MusicList.Select(music => new MusicTrack { Id = music.id, Title = music.name, Artist = music.artistsname, ImagePath = music.picurl }));
+            PlayListDataGrid.ItemsSource = musicList;
         }
 
         private async void MainWindow_Load(object sender, EventArgs e)
