@@ -30,7 +30,7 @@ namespace MusicPlayer.Views.Windows
 
         public MainWindowViewModel ViewModel { get; }
 
-        MusicPlayer.Server.Music.LyricManager lyricManager = new MusicPlayer.Server.Music.LyricManager();
+        LyricManager lyricManager = new LyricManager();
 
         MusicPlayerMain player = new MusicPlayerMain();
 
