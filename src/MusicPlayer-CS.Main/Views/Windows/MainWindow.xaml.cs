@@ -223,7 +223,7 @@ namespace MusicPlayer.Views.Windows
                         sliderValue = (float)(player.CurrentTime.TotalMilliseconds / player.TotalTime.TotalMilliseconds) * 10;
                     }
 
-                    // ✅ 提前获取歌词
+                    // 提前获取歌词
                             string currentLyric = this.LrcSuccess ?
                             lyricManager.GetCurrentLyric(player.CurrentTime) : "暂无歌词";
 
@@ -233,7 +233,7 @@ namespace MusicPlayer.Views.Windows
 
                         CurrentTimeTB.Text = player.CurrentTime.ToString(@"mm\:ss");
 
-                        // ✅ 直接使用预先获取的歌词
+                        // 直接使用预先获取的歌词
                         if (LyricsDisplayTextBlock.Text != currentLyric)
                         {
                             LyricsDisplayTextBlock.Text = currentLyric;
